@@ -206,6 +206,8 @@ public class Scene
             UICasual casual = UICasual.instance;
             screen.AppendLine($"CASUAL level {casual.levelText.text} | target {casual.targetText.text} | score {casual.scoreText.text} | best {casual.bestText.text} | coins {casual.coinText.text}");
             screen.AppendLine($"items (price): 0 Change1 ({casual.coinChange1.text}) | 1 Break ({casual.coinBreak.text}) | 2 Change9 ({casual.coinChange9.text}) | video +10 coins");
+            if (ingame.bonusText.text != null)
+                screen.AppendLine($"LAST LEVEL WON: bonus {ingame.bonusText.text} | coins won {ingame.coinWinLevel.text}");
         }
         else
             screen.AppendLine($"{ControlGame.instance.gameMode.ToString().ToUpper()} score {UIClassicAndSurvival.instance.scoreText.text} | best {UIClassicAndSurvival.instance.bestText.text}");
@@ -215,10 +217,8 @@ public class Scene
             screen.AppendLine("COMBO " + ingame.coolImage.sprite.name);
         if (UICasual.instance.rewardCoin.activeSelf)
             screen.AppendLine("REWARD +10 coins");
-        if (ingame.bonusText.text != null)
-            screen.AppendLine($"LAST LEVEL WON: bonus {ingame.bonusText.text} | coins won {ingame.coinWinLevel.text}");
         if (ingame.lostMenu.activeSelf)
-            screen.AppendLine($"LOST{(ingame.lostCoinText.gameObject.activeSelf ? " (coins)" : "")}{(ingame.highScoreImage.gameObject.activeSelf ? " | NEW HIGH SCORE" : "")} | replay: casual");
+            screen.AppendLine($"LOST{(ingame.highScoreImage.gameObject.activeSelf ? " | NEW HIGH SCORE" : "")} | replay: casual");
         if (ingame.gameOverMenu.activeSelf)
             screen.AppendLine($"GAME OVER {ingame.gameMode.text} | score {ingame.GameOverScoreText.text} | best {ingame.GameOverBestText.text}{(ingame.highScoreImage.gameObject.activeSelf ? " | NEW HIGH SCORE" : "")} | replay: classic or survival");
         return screen.ToString();

@@ -46,7 +46,6 @@ namespace UnityEngine
             GameObject copy = new GameObject(original.name + "(Clone)");
             copy.active = original.active;
             copy.transform.SetParent(parent);
-            copy.transform.localScale = original.transform.localScale;
             foreach (Component component in original.components.Skip(1))
             {
                 Component clone = (Component)component.MemberwiseClone();
@@ -227,7 +226,7 @@ namespace UnityEngine
     // Host-facing, not an engine class: builds no scene, but runs its frames.
     public static class Runner
     {
-        public static float time;
+        static float time;
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static List<(MonoBehaviour owner, IEnumerator routine, float until)> waiting = new List<(MonoBehaviour, IEnumerator, float)>();
