@@ -145,8 +145,9 @@ public class Scene
                     ControlItem.instance.UseItem(Number(1));
                 break;
             case "gift":
-                if (Number(1) >= 0 && Number(1) < gifts.childCount && gifts.GetChild(Number(1)).gameObject.activeInHierarchy && gifts.GetChild(Number(1)).GetComponent<Button>().enabled)
-                    gifts.GetChild(Number(1)).GetComponent<AddCoin>().UpdateTime(Number(1));
+                Transform gift = Number(1) >= 0 && Number(1) < gifts.childCount ? gifts.GetChild(Number(1)) : null;
+                if (gift != null && gift.gameObject.activeInHierarchy && gift.GetComponent<Button>().enabled)
+                    gift.GetComponent<AddCoin>().UpdateTime(Number(1));
                 break;
             case "video": UICasual.instance.Show(); break;
             case "leaderboard": UIStart.instance.ShowLeaderBoard(); break;
