@@ -1,6 +1,7 @@
 // The host's part: builds what the game's one scene holds (sprites and clips are blank
 // placeholders), runs its frames, and turns each typed command into the tap or button press.
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -154,7 +155,8 @@ public class Scene
             case "music": music.TurnOnOff(); break;
             case "sound": sound.TurnOnOff(); break;
             case "wait":
-                for (int i = 0; i < float.Parse(words.ElementAtOrDefault(1) ?? "0") / frame; i++)
+                float.TryParse(words.ElementAtOrDefault(1), NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds);
+                for (int i = 0; i < seconds / frame; i++)
                     Runner.Frame(frame);
                 break;
             default:
