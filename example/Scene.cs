@@ -213,7 +213,7 @@ public class Scene
                 screen.AppendLine($"LAST LEVEL WON: bonus {ingame.bonusText.text} | coins won {ingame.coinWinLevel.text}");
         }
         else
-            screen.AppendLine($"{ControlGame.instance.gameMode.ToString().ToUpper()} score {UIClassicAndSurvival.instance.scoreText.text} | best {UIClassicAndSurvival.instance.bestText.text}");
+            screen.AppendLine($"{game.gameMode.ToString().ToUpper()} score {UIClassicAndSurvival.instance.scoreText.text} | best {UIClassicAndSurvival.instance.bestText.text}");
         if (ControlItem.instance.isUseItem)
             screen.AppendLine($"ITEM {ControlItem.instance._item}: tap a box");
         if (ingame.coolImage.gameObject.activeSelf)
