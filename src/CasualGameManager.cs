@@ -19,7 +19,7 @@ public class CasualGameManager : GameManager {
         size = 10;
         mapKey = "CasualMap";
         // This key marks that save data exists. A new string makes the next launch a first run and
-        // overwrites the saved values.
+        // overwrites this mode's saved values.
         FirstTimePlay("FirstCasual2222222");
     }
     #region common function
@@ -46,8 +46,8 @@ public class CasualGameManager : GameManager {
                     map[i].Add(BoxColor.Space);
                 }
             }
-            // coin is shared by every mode, so a first run here resets the whole balance to 0.
-            coin = 0;
+            // coin is shared by every mode, so a first run here keeps the saved balance.
+            coin = GetCoin();
             level = 1;
             SetLevel();
             SetMap();

@@ -34,7 +34,7 @@ public class GameManager : MonoBehaviour {
             PlayerPrefs.SetInt(key, 0);
             isLogin = 0;
             best = 0;
-            coin = 0;
+            coin = GetCoin();
             score = 0;
             // This time is in the past, so the first daily gift is available at once.
             time = new DateTime(2019, 1, 1, 0, 0, 0);

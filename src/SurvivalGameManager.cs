@@ -50,8 +50,8 @@ public class SurvivalGameManager : GameManager {
                     map[i].Add(BoxColor.Space);
                 }
             }
-            // coin is shared by every mode, so this resets the whole balance to 0.
-            coin = 0;
+            // coin is shared by every mode, so the saved balance is kept.
+            coin = GetCoin();
             SetListStone();
             SetMap();
             SetBest();

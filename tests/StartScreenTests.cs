@@ -15,6 +15,10 @@ public class StartScreenTests
         Assert.True(UIStart.instance.Gift.activeSelf);
 
         PlayerPrefs.SetInt("Coin", 50);
+        // A store's first run under a new key keeps the coins that every mode shares.
+        CasualGameManager.instance.FirstTimePlay("NewCasual");
+        ClassicGameManager.instance.FirstTimePlay("NewClassic");
+        SurvivalGameManager.instance.FirstTimePlay("NewSurvival");
         GameManager.time = DateTime.Now.AddHours(-23);
         GameManager.SetTime();
         new Scene();
