@@ -34,18 +34,15 @@ public class AddCoin : MonoBehaviour {
     }
 
     /// <summary>
-    /// All other gift buttons are disabled at once so no second gift can be claimed. They are then
-    /// hidden 0.47 s apart before the panel closes.
+    /// All gift buttons, the claimed one too, are disabled at once so no second gift can be claimed.
+    /// The others are then hidden 0.47 s apart before the panel closes.
     /// </summary>
     public IEnumerator TurnOff()
     {
         for (int i = 0; i < Content.transform.childCount; i++)
         {
             Transform child = Content.transform.GetChild(i);
-            if (i != UIStart.instance.rewardVT)
-            {
-                Content.transform.GetChild(i).GetComponentInChildren<Image>().gameObject.GetComponentInChildren<Button>().enabled = false;
-            }
+            Content.transform.GetChild(i).GetComponentInChildren<Image>().gameObject.GetComponentInChildren<Button>().enabled = false;
         }
         for (int i = 0; i < Content.transform.childCount; i++)
         {

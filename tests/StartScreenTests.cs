@@ -43,6 +43,7 @@ public class StartScreenTests
 
         int coin = GameManager.coin;
         scene.Do("gift 0");
+        scene.Do("gift 1");
         Assert.Equal(coin, GameManager.coin);
         scene.Do("wait 1");
         Assert.False(scene.gifts.GetChild(0).gameObject.activeSelf);
