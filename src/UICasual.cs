@@ -69,7 +69,7 @@ public class UICasual : MonoBehaviour {
     }
 
     /// <summary>
-    /// Shows the reward pop-up for half a second, then adds 10 coins and saves the balance.
+    /// Shows the reward pop-up for half a second, then adds 10 coins, saves the balance and shows it.
     /// </summary>
     public IEnumerator AddRewardCoin()
     {
@@ -78,6 +78,7 @@ public class UICasual : MonoBehaviour {
         rewardCoin.SetActive(false);
         GameManager.coin += 10;
         GameManager.SetCoin();
+        DisplayCoin();
     }
 
     /// <summary>
