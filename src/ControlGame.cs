@@ -300,6 +300,7 @@ public class ControlGame : MonoBehaviour {
         {
             best = store.best = score;
             store.SetBest();
+            Display();
         }
         if (gameMode == GameMode.Casual)
         {

@@ -115,6 +115,7 @@ public class PlayTests
         scene.Do("tap 0 0");
         Assert.True(UIIngame.instance.lostMenu.activeSelf && UIIngame.instance.highScoreImage.gameObject.activeSelf);
         Assert.Equal(20, CasualGameManager.instance.GetBest());
+        Assert.Equal("20", UICasual.instance.bestText.text);
         Assert.Equal(0, CasualGameManager.instance.GetScore());
         Assert.Equal(1, CasualGameManager.instance.GetLevel());
 
