@@ -140,9 +140,12 @@ public class Scene
             case "casual": game.Play((int)GameMode.Casual); break;
             case "classic": game.Play((int)GameMode.Classic); break;
             case "survival": game.Play((int)GameMode.Survival); break;
-            case "tap": Box(Number(1), Number(2))?.SendMessage("OnMouseDown"); break;
+            case "tap":
+                if (!UIIngame.instance.lostMenu.activeSelf && !UIIngame.instance.gameOverMenu.activeSelf)
+                    Box(Number(1), Number(2))?.SendMessage("OnMouseDown");
+                break;
             case "item":
-                if (UIIngame.instance.CasualMenu.activeSelf && Number(1) >= 0 && Number(1) <= (int)Item.Change9)
+                if (!UIStart.instance.gameObject.activeSelf && UIIngame.instance.CasualMenu.activeSelf && Number(1) >= 0 && Number(1) <= (int)Item.Change9)
                     ControlItem.instance.UseItem(Number(1));
                 break;
             case "gift":
@@ -150,7 +153,10 @@ public class Scene
                 if (gift != null && gift.gameObject.activeInHierarchy && gift.GetComponent<Button>().enabled)
                     gift.GetComponent<AddCoin>().UpdateTime(Number(1));
                 break;
-            case "video": UICasual.instance.Show(); break;
+            case "video":
+                if (!UIStart.instance.gameObject.activeSelf && UIIngame.instance.CasualMenu.activeSelf)
+                    UICasual.instance.Show();
+                break;
             case "leaderboard": UIStart.instance.ShowLeaderBoard(); break;
             case "music": music.TurnOnOff(); break;
             case "sound": sound.TurnOnOff(); break;
@@ -166,11 +172,9 @@ public class Scene
         return Screen();
     }
 
-    // The box or stone at x, y; a tap on the board is blocked while the lost or game-over panel shows.
+    // The box or stone at x, y.
     GameObject Box(int x, int y)
     {
-        if (UIIngame.instance.lostMenu.activeSelf || UIIngame.instance.gameOverMenu.activeSelf)
-            return null;
         Transform pool = BoxPool.Pool.transform;
         for (int i = 0; i < pool.childCount; i++)
         {

@@ -91,10 +91,16 @@ public class StartScreenTests
     {
         Scene scene = Board.Fresh();
         scene.Do("video");
+        scene.Do("wait 1");
+        Assert.Equal(0, GameManager.coin);
+
+        scene.Do("casual");
+        scene.Do("video");
         Assert.True(UICasual.instance.rewardCoin.activeSelf);
         Assert.Equal(0, GameManager.coin);
         scene.Do("wait 0.5");
         Assert.False(UICasual.instance.rewardCoin.activeSelf);
         Assert.Equal(10, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal("10", UICasual.instance.coinText.text);
     }
 }
