@@ -74,6 +74,9 @@ public class Scene
 
         UIIngame ingame = Make("UIIngame").AddComponent<UIIngame>();
         Wire(ingame, ingame.transform);
+        // The start screen shows first, and neither in-game menu until a mode is played.
+        ingame.CasualMenu.SetActive(false);
+        ingame.ClassicAndSurvivalMenu.SetActive(false);
         ingame.muc = 3;
         ingame.comboSprite = Enumerable.Range(0, 5).Select(i => new Sprite { name = "Combo" + i }).ToArray();
         ingame.comboAudio = Enumerable.Range(0, 5).Select(i => Clip("Combo" + i, 1)).ToArray();
@@ -145,7 +148,7 @@ public class Scene
                     Box(Number(1), Number(2))?.SendMessage("OnMouseDown");
                 break;
             case "item":
-                if (!UIStart.instance.gameObject.activeSelf && UIIngame.instance.CasualMenu.activeSelf && Number(1) >= 0 && Number(1) <= (int)Item.Change9)
+                if (UIIngame.instance.CasualMenu.activeSelf && Number(1) >= 0 && Number(1) <= (int)Item.Change9)
                     ControlItem.instance.UseItem(Number(1));
                 break;
             case "gift":
@@ -154,7 +157,7 @@ public class Scene
                     gift.GetComponent<AddCoin>().UpdateTime(Number(1));
                 break;
             case "video":
-                if (!UIStart.instance.gameObject.activeSelf && UIIngame.instance.CasualMenu.activeSelf)
+                if (UIIngame.instance.CasualMenu.activeSelf)
                     UICasual.instance.Show();
                 break;
             case "leaderboard": UIStart.instance.ShowLeaderBoard(); break;
