@@ -15,7 +15,7 @@ public class GameManager : MonoBehaviour {
     public static DateTime time;
     protected const string timeKey = "Time";
     protected const string bestKey = "Best";
-    protected const string loginLKey = "Login";
+    protected const string loginKey = "Login";
     protected string mapKey;
     protected const string coinKey = "Coin";
     protected const string scoreKey = "Score";
@@ -69,12 +69,12 @@ public class GameManager : MonoBehaviour {
     public static void Login()
     {
         isLogin = 1;
-        PlayerPrefs.SetInt(loginLKey, isLogin);
+        PlayerPrefs.SetInt(loginKey, isLogin);
     }
 
     public static int CheckLogin()
     {
-        return PlayerPrefs.GetInt(loginLKey);
+        return PlayerPrefs.GetInt(loginKey);
     }
     /// <summary>
     /// PlayerPrefs holds no DateTime, so the time is saved as six ints and milliseconds are
