@@ -156,12 +156,12 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     public List<List<BoxColor>> GetMap()
     {
-        List<List<BoxColor>> vt = new List<List<BoxColor>>();
+        List<List<BoxColor>> rows = new List<List<BoxColor>>();
         List<string> json = JsonHelper.FromJson<string>(PlayerPrefs.GetString(_key + mapKey));
         for(int i = 0; i < json.Count; i++)
         {
-            vt.Add(JsonHelper.FromJson<BoxColor>(json[i]));
+            rows.Add(JsonHelper.FromJson<BoxColor>(json[i]));
         }
-        return vt;
+        return rows;
     }
 }

@@ -85,13 +85,13 @@ public class SurvivalGameManager : GameManager {
 
     public List<List<int>> GetListStone()
     {
-        List<List<int>> vt = new List<List<int>>();
+        List<List<int>> rows = new List<List<int>>();
         List<string> json = JsonHelper.FromJson<string>(PlayerPrefs.GetString(listStoneKey));
         for (int i = 0; i < json.Count; i++)
         {
-            vt.Add(JsonHelper.FromJson<int>(json[i]));
+            rows.Add(JsonHelper.FromJson<int>(json[i]));
         }
-        return vt;
+        return rows;
     }
       #endregion 
 }
