@@ -13,8 +13,7 @@ public class AddCoin : MonoBehaviour {
     /// The int Random.Range excludes 14, so the reward is 70 to 130 coins in steps of 10.
     /// </summary>
     void Awake () {
-        int vt = UnityEngine.Random.Range(7, 14);
-        coin = vt * 10;
+        coin = UnityEngine.Random.Range(7, 14) * 10;
         GetComponentInChildren<Text>().text = coin.ToString();
     }
 	
@@ -41,12 +40,10 @@ public class AddCoin : MonoBehaviour {
     {
         for (int i = 0; i < Content.transform.childCount; i++)
         {
-            Transform child = Content.transform.GetChild(i);
             Content.transform.GetChild(i).GetComponentInChildren<Image>().gameObject.GetComponentInChildren<Button>().enabled = false;
         }
         for (int i = 0; i < Content.transform.childCount; i++)
         {
-            Transform image = Content.transform.GetChild(i);
             if (i != UIStart.instance.rewardVT)
             {
                 yield return new WaitForSeconds(0.47f);
