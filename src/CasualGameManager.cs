@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Casual save store: a 10x10 board plus the current level.
@@ -34,10 +35,10 @@ public class CasualGameManager : GameManager {
             PlayerPrefs.SetInt(key, 0);
             best = 0;
             score = 0;
-            map = new System.Collections.Generic.List<System.Collections.Generic.List<BoxColor>>();
+            map = new List<List<BoxColor>>();
             for(int i = 0; i < size; i++)
             {
-                map.Add(new System.Collections.Generic.List<BoxColor>());
+                map.Add(new List<BoxColor>());
             }
             for (int i = 0; i < map.Count; i++)
             {
