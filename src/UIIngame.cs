@@ -29,7 +29,7 @@ public class UIIngame : MonoBehaviour {
     }
     // Use this for initialization
     void Start () {
-        ChangeMode(0);
+        ChangeMode((int)IngameMode.Play);
     }
 
     /// <summary>
