@@ -61,9 +61,9 @@ public class UICasual : MonoBehaviour {
     public void Show()
     {
         // Coins are granted only when the callback reports true.
-        ManagerAds.Ins.ShowRewardedVideo((bool a) =>
+        ManagerAds.Ins.ShowRewardedVideo((bool isWatched) =>
         {
-            if (a)
+            if (isWatched)
                 StartCoroutine(AddRewardCoin());
         });
     }
